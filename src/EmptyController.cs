@@ -1,0 +1,5 @@
+public class EmptyController : Controller {
+    public override void Setup() {
+        base.Setup();
+    }
+}

@@ -1,0 +1,23 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents the gender of the user.
+    /// </summary>
+    public enum Gender
+    {
+        /// <summary>
+        /// Gender is unknown.
+        /// </summary>
+        Unknown = 0,
+
+        /// <summary>
+        /// Gender is male.
+        /// </summary>
+        Male = 1,
+
+        /// <summary>
+        /// Gender is female.
+        /// </summary>
+        Female = 2
+    }
+}

@@ -1,0 +1,10 @@
+public class Rate {
+	public Rate () {}
+
+	public static void Setup() {
+	}
+
+	public static void Show() {
+		PaperPlaneTools.RateBox.Instance.ForceShow ();
+	}
+}

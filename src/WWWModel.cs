@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WWWModel : Model {
+    public string data;
+    public string value;
+    public WWWModel() : base() {
+
+    }
+}
