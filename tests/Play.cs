@@ -1,0 +1,87 @@
+// Test helpers: start the game as the example does (stand-in scene, server stand-in in process),
+// tap like a player and read what the screen and the profile hold.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EngineStandIn;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.DependencyInjection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play {
+	static WebApplication server;
+	public static string Prefs;
+
+	public static Profile Profile { get { return App.Instance.myProfile; } }
+
+	/// A start with fresh PlayerPrefs, or with those of an earlier start when keepPrefs is set.
+	public static void Start(bool keepPrefs = false) {
+		if (server == null) {
+			server = GameServer.Create("http://127.0.0.1:0");
+			server.StartAsync().Wait();
+			string url = server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
+			Environment.SetEnvironmentVariable("WWW_SERVER", url);
+		}
+		if (!keepPrefs) {
+			Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+		}
+		Environment.SetEnvironmentVariable("PLAYER_PREFS", Prefs);
+		Host.LoadScene();
+		Host.Run(0.1f);
+	}
+
+	public static void Tap(string path) {
+		Host.Click(path);
+	}
+
+	public static void Wait(float seconds) {
+		Host.Run(seconds);
+	}
+
+	public static GameObject Find(string path) {
+		return Host.Find(path);
+	}
+
+	/// The path of the i-th copy of a repeated object, named as Unity names duplicates.
+	public static string Nth(string path, int i) {
+		return i == 0 ? path : path + " (" + i + ")";
+	}
+
+	public static string Text(string path) {
+		GameObject go = Host.Find(path);
+		Assert.True(go.activeInHierarchy, path + " is hidden");
+		return go.GetComponent<UnityEngine.UI.Text>().text;
+	}
+
+	public static bool Visible(string path) {
+		return Host.Find(path).activeInHierarchy;
+	}
+
+	public static bool Logged(string line) {
+		return Host.Log.Contains(line);
+	}
+
+	/// Taps the visible key of each letter in turn.
+	public static void TapLetters(string letters) {
+		foreach (char c in letters) {
+			int key = Array.FindIndex(Profile.keys, k => k.visible && k.letter == c.ToString());
+			Assert.True(key >= 0, "no key for " + c);
+			Tap(Nth("RootUI/Game/keys/key", key) + "/Button");
+		}
+	}
+
+	public static void SolveLevel() {
+		TapLetters(Profile.crrWord.title);
+		Wait(0.2f);
+	}
+
+	public static void NoErrors() {
+		Assert.Empty(Host.Errors);
+	}
+}
