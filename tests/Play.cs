@@ -81,6 +81,10 @@ public static class Play {
 		Wait(0.2f);
 	}
 
+	public static void Host_LogClear() {
+		Host.Log.Clear();
+	}
+
 	public static void NoErrors() {
 		Assert.Empty(Host.Errors);
 	}

@@ -27,7 +27,7 @@ public class StartTests {
 		Play.Start();
 		Play.Tap("RootUI/Cover/middle/btnPlay");
 		Play.SolveLevel();
-		Play.Wait(1);
+		Play.Tap("RootUI/Game/Win/animBtm/anim/btnContinue");
 		string word = Play.Profile.crrWord.title;
 		Play.TapLetters(word.Substring(0, 2));
 		int coins = Play.Profile.coins;
@@ -39,7 +39,8 @@ public class StartTests {
 		Assert.Equal("2", Play.Text("RootUI/Cover/middle/TxLevel/Text"));
 		Assert.Equal(coins.ToString(), Play.Text("RootUI/Cover/top/btnBank/Text"));
 		Assert.Equal(word, Play.Profile.crrWord.title);
-		Assert.Equal(new[] { word[0].ToString(), word[1].ToString(), "" }, Play.Profile.wordKeys.Select(k => k.letter));
+		Assert.Equal(word.Substring(0, 2), Play.Profile.wordKeys[0].letter + Play.Profile.wordKeys[1].letter);
+		Assert.All(Play.Profile.wordKeys.Skip(2), k => Assert.Equal("", k.letter));
 		Play.NoErrors();
 	}
 }
