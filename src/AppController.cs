@@ -523,12 +523,14 @@ public class AppController : Controller
                 {
                     myProfile.lastGemsWin = gems;
                     UpdateGems(gems);
+                    scenesController.ShowPrizeWindowGems();
                 }
 
                 if (coins > 0)
                 {
                     myProfile.lastWin = coins;
                     UpdateCoins(coins);
+                    scenesController.ShowPrizeWindowCoins();
                 }
             }
         }
@@ -572,18 +574,21 @@ public class AppController : Controller
                     {
                         myProfile.lastGemsWin = gems;
                         UpdateGems(gems);
+                        scenesController.ShowPrizeWindowGems();
                     }
 
                     if(coins > 0)
                     {
                         myProfile.lastWin = coins;
                         UpdateCoins(coins);
+                        scenesController.ShowPrizeWindowCoins();
                     }
 
                     if(wheel)
                     {
                         myProfile.freeWheel = true;
                         this.model.SaveData();
+                        scenesController.ShowPrizeWindowWheel();
                     }
                 }
             }

@@ -385,7 +385,7 @@ public class GameController : Controller {
 	}
 
 	public void MoreGamesClick(MoreGamesItem mgi) {
-		SendAction(Game.MORE_GAMES, Utils.Make1Object(mgi.url));
+		Utils.DoMoreGames(mgi.url);
 	}
 
 	public void SetEndGameData(BankItem[] extraPackages, MoreGamesItem[] moreGamesItems) {

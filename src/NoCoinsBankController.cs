@@ -35,6 +35,7 @@ public class NoCoinsBankController : BankController
 		GameObject _items_ = FindInView ("items");
 		_items_.GetComponent<VerticalLayoutGroup> ().padding.top = 100;
 		Utils.HideAllChidren (_items_, true);
+		SetItems (_items);
 
 		if(!_ft){
 			// Child i of "items" stands for _items[i], so more items than children makes GetChild
@@ -53,7 +54,5 @@ public class NoCoinsBankController : BankController
 				}
 			}
 		}
-
-		SetItems (_items);
 	}
 }

@@ -15,10 +15,12 @@ public class PrizeWindowCoinsController : Controller {
 		GameObject btnClose = Utils.Find ("btnClose", pc);
 		Utils.SetVisibility (btnClose, false);
 
-		// The blanket hide runs after the lookups and before btnCont is shown again, so the
-		// continue button stays visible.
+		// The blanket hide runs after the lookups; the continue button, the title and the
+		// subtitle are shown again.
 		Utils.HideAllChidren (pc, false);
 		Utils.SetVisibility (btnCont, true);
+		Utils.SetVisibility (Utils.Find ("Text", pc), true);
+		Utils.SetVisibility (Utils.Find ("Text2", pc), true);
 
 		RegisterAction (PrizeWindowCoins.UPDATE_UI, "UpdateUI");
 		RegisterAction (PrizeWindowCoins.UPDATE_TEXT, "UpdateText");
@@ -38,7 +40,7 @@ public class PrizeWindowCoinsController : Controller {
 			return;
 		}
 		if (index == 3) {
-			Utils.SetText (Utils.Find ("Text2", pc), text);
+			Utils.SetText (Utils.Find ("Text2", pc), text, true);
 			return;
 		}
 	}

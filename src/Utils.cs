@@ -226,7 +226,7 @@ public class Utils {
 	
 	public static void DoMoreGames(string _path)
 	{
-		Print ("more games");
+		Application.OpenURL (_path);
 	}
 
 	public static object[] Make1Object(object _param) {
@@ -238,6 +238,10 @@ public class Utils {
 	}
 
 	public static void SendNotification(int time, string title) {
+		UnityEngine.iOS.LocalNotification notif = new UnityEngine.iOS.LocalNotification();
+		notif.fireDate = System.DateTime.Now.AddSeconds(time);
+		notif.alertBody = title;
+		UnityEngine.iOS.NotificationServices.ScheduleLocalNotification(notif);
 	}
 
 	public static long GetDateDif(long date1, long date2) {

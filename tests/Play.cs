@@ -29,11 +29,28 @@ public static class Play {
 			Environment.SetEnvironmentVariable("WWW_SERVER", url);
 		}
 		if (!keepPrefs) {
+			if (Prefs != null) {
+				File.Delete(Prefs);
+			}
 			Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
 		}
 		Environment.SetEnvironmentVariable("PLAYER_PREFS", Prefs);
 		Host.LoadScene();
 		Host.Run(0.1f);
+	}
+
+	/// Changes the profile that the last start saved, as time or another device would.
+	public static void EditSaved(Action<Newtonsoft.Json.Linq.JObject> edit) {
+		Dictionary<string, string> prefs = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Prefs));
+		Newtonsoft.Json.Linq.JObject profile = Newtonsoft.Json.Linq.JObject.Parse(prefs["MY_PROFILE_SAVE_DATA"]);
+		edit(profile);
+		prefs["MY_PROFILE_SAVE_DATA"] = profile.ToString();
+		File.WriteAllText(Prefs, Newtonsoft.Json.JsonConvert.SerializeObject(prefs));
+	}
+
+	/// Moves a saved date (a file time) back by that many days.
+	public static void DaysAgo(string field, double days) {
+		EditSaved(p => p[field] = (long)p[field] - (long)(days * 24 * 3600 * 10000000L));
 	}
 
 	public static void Tap(string path) {
