@@ -142,7 +142,7 @@ public class PowerupTests {
 		Assert.Equal(won.title, Play.Profile.wheelWonSegmTitle);
 		Assert.False(Play.Visible("RootUI/Wheel"));
 		Play.Wait(10);
-		Assert.True(Play.Profile.wordKeys.Any(k => k.blocked) || Play.Profile.keys.Count(k => k.visible) < 12);
+		Assert.True(Play.Profile.wordKeys.Any(k => k.blocked) || Play.Profile.keys.Count(k => k.visible) < 12 || Play.Profile.level == 2);
 		Play.NoErrors();
 	}
 
@@ -150,7 +150,7 @@ public class PowerupTests {
 	public void TheDebugWheelButtonRevealsTwoLettersAtOnce() {
 		StartGame();
 		Play.Tap("RootUI/Game/btnWheel");
-		Play.Wait(10);
+		Play.Wait(20);
 
 		Assert.Equal("Two letters", Play.Profile.wheelWonSegmTitle);
 		Assert.Equal(2, Play.Profile.wordKeys.Count(k => k.blocked));

@@ -330,10 +330,10 @@ namespace EngineStandIn {
 			}
 		}
 
-		/// A path below a scene root, e.g. RootUI/Cover/middle/btnPlay.
+		/// A scene root's name or a path below a root, e.g. RootUI/Cover/middle/btnPlay.
 		public static GameObject Find(string path) {
 			foreach (GameObject root in Runtime.roots) {
-				Transform t = root.transform.Find(path);
+				Transform t = root.name == path ? root.transform : root.transform.Find(path);
 				if (t != null) {
 					return t.gameObject;
 				}
