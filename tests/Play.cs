@@ -27,6 +27,11 @@ public static class Play {
 			server.StartAsync().Wait();
 			string url = server.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
 			Environment.SetEnvironmentVariable("WWW_SERVER", url);
+			// The first request is slow (code loaded, connection made): make it before any test counts frames.
+			WWW warmUp = new WWW("http://sync.example/moregames/moregames.xml");
+			while (!warmUp.isDone) {
+				System.Threading.Thread.Sleep(5);
+			}
 		}
 		if (!keepPrefs) {
 			if (Prefs != null) {
@@ -36,7 +41,7 @@ public static class Play {
 		}
 		Environment.SetEnvironmentVariable("PLAYER_PREFS", Prefs);
 		Host.LoadScene();
-		Host.Run(0.1f);
+		Host.Run(1);
 	}
 
 	/// Changes the profile that the last start saved, as time or another device would.

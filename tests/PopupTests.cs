@@ -67,14 +67,19 @@ public class PopupTests {
 	}
 
 	[Fact]
-	public void AWatchedVideoPaysThePowerupAndRunsIt() {
+	public void AWatchedVideoPaysThePowerupAndRunsItASkippedOneOnlyEnablesTaps() {
 		Play.Start();
 		Play.EditSaved(p => p["coins"] = 10);
 		Play.Start(keepPrefs: true);
 		Play.Tap("RootUI/Cover/middle/btnPlay");
-		Play.Tap("RootUI/Game/pws/pwsItems/pw");
-		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
-		Play.Tap(Bank + "/btnWatch");
+		foreach (UnityEngine.Advertisements.ShowResult result in new[] { UnityEngine.Advertisements.ShowResult.Skipped, UnityEngine.Advertisements.ShowResult.Finished }) {
+			UnityEngine.Advertisements.Advertisement.TestResult = result;
+			Play.Tap("RootUI/Game/pws/pwsItems/pw");
+			Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
+			Play.Tap(Bank + "/btnWatch");
+			Assert.Equal(result == UnityEngine.Advertisements.ShowResult.Skipped, Event.CLICK_ENABLED);
+			Assert.Equal(result == UnityEngine.Advertisements.ShowResult.Skipped ? 0 : 1, Play.Profile.wordKeys.Count(k => k.blocked));
+		}
 
 		Assert.False(Play.Visible(Bank));
 		Assert.True(Play.Logged("rewarded video: Finished"));
@@ -91,7 +96,6 @@ public class PopupTests {
 			UnityEngine.Advertisements.Advertisement.TestResult = result;
 			Play.Tap("RootUI/Cover/top/btnBank");
 			Play.Tap(Row(2) + "/bg");
-			Assert.True(Event.CLICK_ENABLED);
 			Play.Tap(Bank + "/btnClose");
 		}
 		Assert.Equal(220, Play.Profile.coins);
@@ -146,7 +150,9 @@ public class PopupTests {
 		Assert.False(Play.Find("bg_music").GetComponent<AudioSource>().enabled);
 		Assert.False(Play.Profile.isSound);
 		Play.Tap("RootUI/Settings/btnRate");
-		Assert.True(Play.Logged("rate box shown"));
+		Assert.Single(EngineStandIn.Host.Log, "rate box shown");
+		Play.Tap("RootUI/Settings/btnClose");
+		Play.Tap("RootUI/Cover/top/btnSettings");
 		Assert.False(Play.Visible("RootUI/Settings/btnRate"));
 
 		Play.Start(keepPrefs: true);
@@ -154,7 +160,7 @@ public class PopupTests {
 		Assert.False(Play.Find("bg_music").GetComponent<AudioSource>().enabled);
 		Play.Tap("RootUI/Cover/top/btnSettings");
 		Assert.False(Play.Find("RootUI/Settings/btnSound").GetComponent<Toggle>().isOn);
-		Assert.True(Play.Visible("RootUI/Settings/btnRate"));
+		Assert.False(Play.Logged("play ping"));
 		Play.NoErrors();
 	}
 

@@ -157,6 +157,7 @@ namespace UnityEngine {
 		private static void Step(Coroutine co) {
 			co.endOfFrame = false;
 			co.until = -1;
+			co.www = null;
 			bool more = false;
 			Guard(() => more = co.routine.MoveNext());
 			if (!more) {
@@ -169,6 +170,8 @@ namespace UnityEngine {
 				co.until = time + ws.seconds;
 			} else if (wait is WaitForEndOfFrame) {
 				co.endOfFrame = true;
+			} else {
+				co.www = wait as WWW;
 			}
 		}
 
@@ -176,10 +179,16 @@ namespace UnityEngine {
 			if (co.until >= 0) {
 				return time >= co.until - 0.0001f;
 			}
-			return co.frame < frame;
+			return co.frame < frame && (co.www == null || co.www.isDone);
 		}
 
+		/// While a request is under way, a frame takes its time for real, so that the network's
+		/// time and the game's keep step.
 		internal static void Frame() {
+			System.Threading.Tasks.Task[] pending = routines.Where(co => co.www != null && !co.www.isDone).Select(co => co.www.task).ToArray();
+			if (pending.Length > 0) {
+				System.Threading.Tasks.Task.WaitAny(pending, TimeSpan.FromSeconds(FrameTime));
+			}
 			frame++;
 			time += FrameTime * Time.timeScale;
 			foreach (MonoBehaviour b in Behaviours()) {

@@ -99,7 +99,7 @@ namespace UnityEngine {
 				}
 			}
 			if (File.Exists(file + ".png")) {
-				Texture2D tex = new Texture2D(0, 0);
+				Texture2D tex = new Texture2D(0, 0) { name = path };
 				tex.LoadImage(File.ReadAllBytes(file + ".png"));
 				return tex;
 			}
@@ -238,11 +238,14 @@ namespace UnityEngine {
 
 	/// Sends its request when it is made, to WWW_SERVER (default http://127.0.0.1:8765) with the
 	/// URL's own path and query, so the game's fixed hosts reach the server stand-in on this machine.
+	/// As in Unity, it has no time-out of its own.
 	public class WWW {
-		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		private static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
+		internal Task task;
 		public string error;
 		public byte[] bytes = new byte[0];
+		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public string data { get { return text; } }
 
@@ -258,17 +261,17 @@ namespace UnityEngine {
 			if (form != null) {
 				request.Content = form.Content();
 			}
-			try {
-				HttpResponseMessage response = client.Send(request);
-				MemoryStream body = new MemoryStream();
-				response.Content.ReadAsStream().CopyTo(body);
-				bytes = body.ToArray();
-				if (!response.IsSuccessStatusCode) {
-					error = (int)response.StatusCode + " " + response.ReasonPhrase;
+			task = Task.Run(async () => {
+				try {
+					HttpResponseMessage response = await client.SendAsync(request);
+					bytes = await response.Content.ReadAsByteArrayAsync();
+					if (!response.IsSuccessStatusCode) {
+						error = (int)response.StatusCode + " " + response.ReasonPhrase;
+					}
+				} catch (HttpRequestException e) {
+					error = e.Message;
 				}
-			} catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException) {
-				error = e.Message;
-			}
+			});
 		}
 
 		public void LoadImageIntoTexture(Texture2D tex) {

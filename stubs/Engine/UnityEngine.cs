@@ -307,6 +307,7 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal float until = -1;
+		internal WWW www;
 		internal int frame;
 		internal bool endOfFrame;
 		internal bool done;
