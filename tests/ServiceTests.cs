@@ -199,7 +199,7 @@ public class ServiceTests : IDisposable {
 	}
 
 	[Fact]
-	public void AScreenshotIsUploadedAndItsLinkShared() {
+	public async System.Threading.Tasks.Task AScreenshotIsUploadedAndItsLinkShared() {
 		Play.Start();
 		Play.Tap("RootUI/Cover/middle/btnPlay");
 		Play.Tap("RootUI/Game/btnShare");
@@ -210,7 +210,7 @@ public class ServiceTests : IDisposable {
 
 		string line = EngineStandIn.Host.Log.Single(l => l.StartsWith("facebook share: Help me!"));
 		string link = line.Substring(line.LastIndexOf("| ") + 2);
-		byte[] png = new System.Net.Http.HttpClient().GetByteArrayAsync(link).Result;
+		byte[] png = await new System.Net.Http.HttpClient().GetByteArrayAsync(link);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 		Assert.Equal(1280, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
 		Play.NoErrors();

@@ -67,7 +67,7 @@ namespace UnityEngine {
 		private class FieldsResolver : DefaultContractResolver {
 			protected override List<MemberInfo> GetSerializableMembers(Type type) {
 				return type.GetFields(BindingFlags.Public | BindingFlags.Instance)
-					.Where(f => !typeof(Object).IsAssignableFrom(f.FieldType) && !f.IsNotSerialized)
+					.Where(f => !typeof(Object).IsAssignableFrom(f.FieldType))
 					.Cast<MemberInfo>().ToList();
 			}
 		}

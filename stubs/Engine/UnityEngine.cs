@@ -190,10 +190,6 @@ namespace UnityEngine {
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
-
-		public override string ToString() {
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	/// Kept as its euler angles: the game only turns objects about one axis.
@@ -252,8 +248,6 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float timeScale = 1;
-		public static float time { get { return Runtime.time; } }
-		public static float deltaTime { get { return Runtime.FrameTime * timeScale; } }
 	}
 
 	/// A fixed stand-in screen, a phone held upright.
