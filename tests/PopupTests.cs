@@ -85,6 +85,12 @@ public class PopupTests {
 		Assert.True(Play.Logged("rewarded video: Finished"));
 		Assert.Equal(10, Play.Profile.coins);
 		Assert.Equal(1, Play.Profile.wordKeys.Count(k => k.blocked));
+
+		Play.Wait(10);
+		Play.Tap("RootUI/Game/pws/pwsItems/pw");
+		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
+		Assert.False(Play.Visible(Bank + "/btnWatch"));
+		Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(i => Play.Visible(Row(i))));
 		Play.NoErrors();
 	}
 

@@ -73,4 +73,18 @@ public class ReturnTests {
 		Assert.Equal(10, Play.Profile.gems);
 		Play.NoErrors();
 	}
+
+	[Fact]
+	public void TheWordsInDaysTaskStartsOverWhenItsDaysHavePassed() {
+		Play.Start();
+		Play.Tap("RootUI/Cover/middle/btnPlay");
+		Play.SolveLevel();
+		Play.Start(keepPrefs: true);
+		Assert.Equal(1, Play.Profile.GetProfileTaskById(Task.WORDS_IN_DAYS).progress);
+
+		Play.EditSaved(p => p["tasks"][0]["lastDate"] = (long)p["tasks"][0]["lastDate"] - 8L * 24 * 3600 * 10000000);
+		Play.Start(keepPrefs: true);
+		Assert.Equal(0, Play.Profile.GetProfileTaskById(Task.WORDS_IN_DAYS).progress);
+		Play.NoErrors();
+	}
 }

@@ -53,6 +53,12 @@ public class ServiceTests : IDisposable {
 		Assert.Equal(203, Play.Profile.coins);
 		Assert.Equal(15, Play.Profile.gems);
 		Assert.Equal("2", Play.Text("RootUI/Cover/middle/TxLevel/Text"));
+
+		Play.Start();
+		Play.EditSaved(p => p["level"] = 5);
+		Play.Start(keepPrefs: true);
+		Login(id);
+		Assert.Equal(5, Play.Profile.level);
 		Play.NoErrors();
 	}
 
