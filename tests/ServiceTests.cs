@@ -219,6 +219,11 @@ public class ServiceTests : IDisposable {
 		byte[] png = await new System.Net.Http.HttpClient().GetByteArrayAsync(link);
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 		Assert.Equal(1280, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
+
+		Play.Tap("RootUI/Game/top/btnAchievements");
+		Play.Tap("RootUI/Achievements/btnShare");
+		Play.Wait(0.2f);
+		Assert.Contains(EngineStandIn.Host.Log, l => l.StartsWith("facebook share: My cups | Look how far I got. | http://127.0.0.1:"));
 		Play.NoErrors();
 	}
 }
