@@ -6,6 +6,14 @@ using Xunit;
 public class PopupTests {
 	const string Bank = "RootUI/Bank";
 
+	/// A game started from a saved profile that holds this value.
+	static void PlayWith(string field, int value) {
+		Play.Start();
+		Play.EditSaved(p => p[field] = value);
+		Play.Start(keepPrefs: true);
+		Play.Tap("RootUI/Cover/middle/btnPlay");
+	}
+
 	static string Row(int i) {
 		return Play.Nth(Bank + "/items/row", i);
 	}
@@ -37,10 +45,7 @@ public class PopupTests {
 
 	[Fact]
 	public void TooFewCoinsOpenTheNoCoinsBankWithWatchFirstAndBestPacksOnly() {
-		Play.Start();
-		Play.EditSaved(p => p["coins"] = 10);
-		Play.Start(keepPrefs: true);
-		Play.Tap("RootUI/Cover/middle/btnPlay");
+		PlayWith("coins", 10);
 		Play.Tap("RootUI/Game/pws/pwsItems/pw");
 		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
 
@@ -54,10 +59,7 @@ public class PopupTests {
 
 	[Fact]
 	public void TooFewGemsOpenTheGemsBankTitledNoGems() {
-		Play.Start();
-		Play.EditSaved(p => p["gems"] = 2);
-		Play.Start(keepPrefs: true);
-		Play.Tap("RootUI/Cover/middle/btnPlay");
+		PlayWith("gems", 2);
 		Play.Tap("RootUI/Game/pws/pwsItems/pw (3)");
 
 		Assert.Equal("No gems left: buy some", Play.Text(Bank + "/Text"));
@@ -68,10 +70,7 @@ public class PopupTests {
 
 	[Fact]
 	public void AWatchedVideoPaysThePowerupAndRunsItASkippedOneOnlyEnablesTaps() {
-		Play.Start();
-		Play.EditSaved(p => p["coins"] = 10);
-		Play.Start(keepPrefs: true);
-		Play.Tap("RootUI/Cover/middle/btnPlay");
+		PlayWith("coins", 10);
 		foreach (UnityEngine.Advertisements.ShowResult result in new[] { UnityEngine.Advertisements.ShowResult.Skipped, UnityEngine.Advertisements.ShowResult.Finished }) {
 			UnityEngine.Advertisements.Advertisement.TestResult = result;
 			Play.Tap("RootUI/Game/pws/pwsItems/pw");
