@@ -218,28 +218,23 @@ namespace UnityEngine {
 			routines.RemoveAll(co => co.done || co.owner.destroyed);
 		}
 
+		/// A script of the game or a component of the engine; the game's assembly is loaded from
+		/// beside the binary when the host has not touched it yet.
 		internal static Type FindType(string name) {
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+			IEnumerable<Assembly> assemblies = AppDomain.CurrentDomain.GetAssemblies()
+				.Concat(Directory.GetFiles(AppContext.BaseDirectory, "*.dll").Select(Assembly.LoadFrom));
+			foreach (Assembly a in assemblies) {
 				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
 				if (t != null) {
 					return t;
-				}
-			}
-			// The game's assembly may not be loaded yet when the scene names its first script.
-			foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll")) {
-				try {
-					Type t = Assembly.LoadFrom(dll).GetType(name) ?? Assembly.LoadFrom(dll).GetType("UnityEngine." + name);
-					if (t != null) {
-						return t;
-					}
-				} catch (BadImageFormatException) {
 				}
 			}
 			throw new InvalidOperationException("scene: unknown component " + name);
 		}
 
 		/// Builds the objects of a scene or prefab file: one object a line, children indented by
-		/// two spaces under their parent, "*N" for N copies (named as Unity names duplicates), "[Type field=value ...]" for a component.
+		/// two spaces under their parent, "*N" for N copies (named as Unity names duplicates),
+		/// "[Type field=value ...]" for a component.
 		internal static List<GameObject> Parse(string file) {
 			List<GameObject> top = new List<GameObject>();
 			List<(Component c, string field, string value)> fields = new List<(Component, string, string)>();
@@ -254,7 +249,7 @@ namespace UnityEngine {
 			Build(lines, 0, lines.Count, 0, null, top, fields);
 			foreach ((Component c, string field, string value) in fields) {
 				FieldInfo f = c.GetType().GetField(field);
-				f.SetValue(c, ParseValue(f.FieldType, value, c.gameObject, top));
+				f.SetValue(c, ParseValue(f.FieldType, value, c.gameObject));
 			}
 			return top;
 		}
@@ -293,7 +288,8 @@ namespace UnityEngine {
 			}
 		}
 
-		private static object ParseValue(Type type, string value, GameObject self, List<GameObject> top) {
+		/// A number, a flag, an enum's name, "x,y" for a Vector2, or "." for a component of the same object.
+		private static object ParseValue(Type type, string value, GameObject self) {
 			if (type == typeof(Vector2)) {
 				string[] xy = value.Split(',');
 				return new Vector2(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
@@ -302,9 +298,7 @@ namespace UnityEngine {
 				return Enum.Parse(type, value);
 			}
 			if (typeof(Component).IsAssignableFrom(type)) {
-				GameObject target = value == "." ? self : top.Select(go => go.transform.Find(value)).First(t => t != null).gameObject;
-				MethodInfo get = typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(type);
-				return get.Invoke(target, null);
+				return self.components.Find(type.IsInstanceOfType) ?? self.AddComponent(type);
 			}
 			return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
