@@ -243,6 +243,7 @@ public class SaveProfile:Model {
 	public bool isDouble;
 	public bool isSound;
 	public bool isMusic;
+	public bool canRate;
 	public bool canShowShare;
 	public Key[] keys;
 	public Key[] wordKeys;

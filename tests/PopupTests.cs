@@ -165,6 +165,7 @@ public class PopupTests {
 		Assert.False(Play.Find("bg_music").GetComponent<AudioSource>().enabled);
 		Play.Tap("RootUI/Cover/top/btnSettings");
 		Assert.False(Play.Find("RootUI/Settings/btnSound").GetComponent<Toggle>().isOn);
+		Assert.False(Play.Visible("RootUI/Settings/btnRate"));
 		Assert.False(Play.Logged("play ping"));
 		Play.NoErrors();
 	}
