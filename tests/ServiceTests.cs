@@ -44,7 +44,7 @@ public class ServiceTests : IDisposable {
 		Login(id);
 		Play.Tap("RootUI/Cover/middle/btnPlay");
 		Play.SolveLevel();
-		Play.Wait(5);
+		Play.Wait(5.5f);
 
 		Play.Start();
 		Assert.Equal(1, Play.Profile.level);

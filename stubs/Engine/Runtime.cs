@@ -182,12 +182,14 @@ namespace UnityEngine {
 			return co.frame < frame && (co.www == null || co.www.isDone);
 		}
 
-		/// While a request is under way, a frame takes its time for real, so that the network's
-		/// time and the game's keep step.
+		/// A request answered within two seconds takes no game time; past that, while it is under way,
+		/// a frame takes its time for real, so that a server that does not answer reaches the game's
+		/// own time-outs.
 		internal static void Frame() {
-			System.Threading.Tasks.Task[] pending = routines.Where(co => co.www != null && !co.www.isDone).Select(co => co.www.task).ToArray();
+			WWW[] pending = routines.Where(co => co.www != null && !co.www.isDone).Select(co => co.www).ToArray();
 			if (pending.Length > 0) {
-				System.Threading.Tasks.Task.WaitAny(pending, TimeSpan.FromSeconds(FrameTime));
+				double grace = 2 - pending.Min(w => w.age.Elapsed.TotalSeconds);
+				System.Threading.Tasks.Task.WaitAll(pending.Select(w => w.task).ToArray(), TimeSpan.FromSeconds(Math.Max(grace, FrameTime)));
 			}
 			frame++;
 			time += FrameTime * Time.timeScale;

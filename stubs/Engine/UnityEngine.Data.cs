@@ -243,6 +243,7 @@ namespace UnityEngine {
 		private static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
 		internal Task task;
+		internal System.Diagnostics.Stopwatch age = System.Diagnostics.Stopwatch.StartNew();
 		public string error;
 		public byte[] bytes = new byte[0];
 		public bool isDone { get { return task.IsCompleted; } }
