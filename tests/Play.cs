@@ -103,10 +103,6 @@ public static class Play {
 		Wait(0.2f);
 	}
 
-	public static void Host_LogClear() {
-		Host.Log.Clear();
-	}
-
 	public static void NoErrors() {
 		Assert.Empty(Host.Errors);
 	}

@@ -76,7 +76,7 @@ public class PlayingTests {
 		Play.Wait(3);
 		Assert.Equal(0, Play.Find("RootUI/Game/Win/CoinAnim").transform.childCount);
 
-		Play.Host_LogClear();
+		EngineStandIn.Host.Log.Clear();
 		Play.Tap("RootUI/Game/Win/animBtm/anim/btnContinue");
 
 		Assert.False(Play.Visible("RootUI/Game/Win"));

@@ -139,7 +139,7 @@ namespace UnityEngine {
 		}
 
 		/// Takes the size from the PNG's header.
-		public bool LoadImage(byte[] png) {
+		internal bool LoadImage(byte[] png) {
 			if (png == null || png.Length < 24) {
 				return false;
 			}
@@ -200,9 +200,6 @@ namespace UnityEngine {
 		public Texture2D texture;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
-			if (texture == null) {
-				throw new ArgumentNullException(nameof(texture));
-			}
 			return new Sprite { texture = texture, name = texture.name };
 		}
 	}
