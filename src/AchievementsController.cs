@@ -35,10 +35,10 @@ public class AchievementsController : Controller {
     public void UpdateData(TaskLevel[] tasks, Profile myProfile) {
 
         int value = myProfile.numTasks;
-        TaskLevel current = tasks[0];
-        TaskLevel next = tasks[0];
+        TaskLevel current = tasks[tasks.Length - 1];
+        TaskLevel next = tasks[tasks.Length - 1];
 
-        int index = -1;
+        int index = tasks.Length - 1;
         for (int i = 0; i < tasks.Length; i++) {
             if(value <= tasks[i].maxCups) {
                 current = tasks[i];

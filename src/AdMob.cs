@@ -13,6 +13,7 @@ public class AdMob {
 	}
 
 	public static void ShowTop() {
+		DestroyAll ();
 		bannerView = new BannerView (adUnitId, AdSize.Banner, AdPosition.Top);
 		AdRequest request = new AdRequest.Builder().Build ();
 		bannerView.LoadAd (request);

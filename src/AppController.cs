@@ -440,7 +440,7 @@ public class AppController : Controller
         {
             Utils.SetVisibility(Utils.Find("btnFacebook", (UnityEngine.GameObject)scenesController.model.cover), true);
         }
-        model.isSync = false;
+        model.isSync = param != Sync.RESPONSE;
 
         CloseGame();
 
@@ -667,7 +667,7 @@ public class AppController : Controller
 
     public void UpdateCoins(int val)
     {
-        if(myProfile.isDouble)
+        if(myProfile.isDouble && val > 0)
         {
             val *= 2;
         }
@@ -679,7 +679,7 @@ public class AppController : Controller
 
     public void UpdateGems(int val)
     {
-        if (myProfile.isDouble)
+        if (myProfile.isDouble && val > 0)
         {
             val *= 2;
         }
@@ -894,6 +894,10 @@ public class AppController : Controller
 
     public void RevealLetterOnWordPos(int wkPos)
     {
+        if (myProfile.wordKeys[wkPos].blocked)
+        {
+            return;
+        }
         string letter = myProfile.crrWord.title.Substring(wkPos, 1);
         bool placed = false;
         for (int j = 0; j < myProfile.keys.Length; j++)

@@ -84,6 +84,6 @@ public class CoverController : Controller {
 	}
 	
 	public void SetWindowState(bool state){
-		Utils.SetVisibility(btnWindow, false);
+		Utils.SetVisibility(btnWindow, state);
 	}
 }

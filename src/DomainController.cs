@@ -22,6 +22,7 @@ public class DomainController : Controller {
 	
 	public void UpdateUI(string title, string btnCont, string name){
 		Utils.SetText(pc, title);
+		Utils.SetText(this.btnCont, btnCont);
         Utils.SetVisibility(Utils.Find("gems", pc), false);
         Utils.SetVisibility(Utils.Find("coins", pc), false);
         Utils.SetVisibility(Utils.Find("icon_coins", pc), false);

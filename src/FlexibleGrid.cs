@@ -18,7 +18,7 @@ public class FlexibleGrid : MonoBehaviour {
         for (int i = 0; i < rows.Length; i++ ) {
             int num = rows[i];
             float posX = ((num * cellSize.x) + ((num - 1) * spaccing.x)) * 0.5f - cellSize.x * 0.5f;
-            for (int j = 0; j < num; j++) {
+            for (int j = 0; j < num && index < transform.childCount; j++) {
 
                 RectTransform rect = transform.GetChild(index).GetComponent<RectTransform>();
                 rect.sizeDelta = cellSize;

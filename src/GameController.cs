@@ -206,7 +206,8 @@ public class GameController : Controller {
 	}
 
 	public void ClosePowerups() {
-		Utils.SetVisibility(btnPw, false);
+		Utils.SetVisibility(pws, false);
+		Utils.SetVisibility(btnPw, true);
 		Utils.SetVisibility(btnPwClose, false);
 	}
 

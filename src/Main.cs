@@ -87,6 +87,7 @@ public class Main : MonoBehaviour {
 		sh.ReadPixels(new Rect(0,0,Screen.width, Screen.height), 0, 0);
 		sh.Apply();
 		Utils.screenshot = sh.EncodeToPNG();
+		Destroy (sh);
 		
 		Utils.Call(cnt, func, param);
 	}

@@ -20,7 +20,7 @@ public class WheelSegment:Model {
 	public static string REVEAL_FIST = "REVEAL_FIST";
 	public static string DISCOVER_WORD = "DISCOVER_WORD";
 	public static string REMOVE_ALL_WRONG = "REMOVE_ALL_WRONG";
-	public static string NOTHING = "REMOVE_ALL_WRONG";
+	public static string NOTHING = "NOTHING";
 
 	public string id;
 	public string title;

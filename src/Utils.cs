@@ -124,7 +124,7 @@ public class Utils {
 
 	public static void ShuffleArray<T>(T[] arr) {
 		for (int i = 0; i < arr.Length; i++ ) {
-			int rand =  Utils.Random(0, arr.Length);
+			int rand =  Utils.Random(i, arr.Length);
 			T aux = arr[i];
 			arr[i] = arr[rand];
 			arr[rand] = aux;
@@ -133,7 +133,7 @@ public class Utils {
 
 	public static void ShuffleList<T>(List<T> arr) {
 		for( int i = 0; i < arr.Count; i++ ) {
-			int rand = Utils.Random(0, arr.Count);
+			int rand = Utils.Random(i, arr.Count);
 			T aux = arr[i];
 			arr[i] = arr[rand];
 			arr[rand] = aux;

@@ -36,11 +36,11 @@ public class Wheel : Model {
 	}
 
 	/// <summary>
-	/// 360 / numSegments is integer division, and numSegments 0 throws. With 8 segments, each is 45
+	/// numSegments 0 throws. With 8 segments, each is 45
 	/// degrees, and rotation 100 with offset 0 gives segment 2.
 	/// </summary>
 	public int GetCurrentSegment(){
-		float a = 360 / numSegments;
+		float a = 360f / numSegments;
 		float r = (GetRotation () + offset)%360 / a;
 		return Mathf.FloorToInt (r);
 

@@ -98,6 +98,14 @@ public static class Play {
 		}
 	}
 
+	/// Opens the powerups panel when it is closed, then taps the i-th powerup.
+	public static void TapPowerup(int i) {
+		if (!Visible("RootUI/Game/pws")) {
+			Tap("RootUI/Game/btnPw");
+		}
+		Tap(Nth("RootUI/Game/pws/pwsItems/pw", i));
+	}
+
 	public static void SolveLevel() {
 		TapLetters(Profile.crrWord.title);
 		Wait(0.2f);

@@ -39,6 +39,11 @@ public class PlayingTests {
 		Assert.Equal(2, rows.Distinct().Count());
 		Assert.Equal(3, rows.Count(y => y == rows[0]));
 		Assert.False(Play.Visible(Play.Nth(Slot, 8)));
+
+		FlexibleGrid grid = Play.Find("RootUI/Game/middle/letters").GetComponent<FlexibleGrid>();
+		grid.rows = new[] { 6, 6 };
+		grid.Refresh();
+		Assert.True(Play.Visible(Play.Nth(Slot, 9)));
 		Play.NoErrors();
 	}
 

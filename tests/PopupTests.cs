@@ -46,7 +46,7 @@ public class PopupTests {
 	[Fact]
 	public void TooFewCoinsOpenTheNoCoinsBankWithWatchFirstAndBestPacksOnly() {
 		PlayWith("coins", 10);
-		Play.Tap("RootUI/Game/pws/pwsItems/pw");
+		Play.TapPowerup(0);
 		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
 
 		Assert.Equal("Watch a video or buy coins", Play.Text(Bank + "/Text2"));
@@ -60,7 +60,7 @@ public class PopupTests {
 	[Fact]
 	public void TooFewGemsOpenTheGemsBankTitledNoGems() {
 		PlayWith("gems", 2);
-		Play.Tap("RootUI/Game/pws/pwsItems/pw (3)");
+		Play.TapPowerup(3);
 
 		Assert.Equal("No gems left: buy some", Play.Text(Bank + "/Text"));
 		Assert.Equal("30", Play.Text(Row(1) + "/Text"));
@@ -73,7 +73,7 @@ public class PopupTests {
 		PlayWith("coins", 10);
 		foreach (UnityEngine.Advertisements.ShowResult result in new[] { UnityEngine.Advertisements.ShowResult.Skipped, UnityEngine.Advertisements.ShowResult.Finished }) {
 			UnityEngine.Advertisements.Advertisement.TestResult = result;
-			Play.Tap("RootUI/Game/pws/pwsItems/pw");
+			Play.TapPowerup(0);
 			Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
 			Play.Tap(Bank + "/btnWatch");
 			Assert.Equal(result == UnityEngine.Advertisements.ShowResult.Skipped, Event.CLICK_ENABLED);
@@ -86,7 +86,7 @@ public class PopupTests {
 		Assert.Equal(1, Play.Profile.wordKeys.Count(k => k.blocked));
 
 		Play.Wait(10);
-		Play.Tap("RootUI/Game/pws/pwsItems/pw");
+		Play.TapPowerup(0);
 		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
 		Assert.False(Play.Visible(Bank + "/btnWatch"));
 		Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(i => Play.Visible(Row(i))));
@@ -142,6 +142,13 @@ public class PopupTests {
 		Assert.Equal("0", Play.Text("RootUI/Achievements/cups"));
 		Assert.Equal(new[] { true, false, false, false },
 			Enumerable.Range(0, 4).Select(i => Play.Find(Play.Nth("RootUI/Achievements/items/level", i)).GetComponent<Image>().enabled));
+
+		Play.EditSaved(p => p["numTasks"] = 1001);
+		Play.Start(keepPrefs: true);
+		Play.Tap("RootUI/Cover/btnTasks");
+		Assert.Equal("Current level: Legend", Play.Text("RootUI/Achievements/texts/text"));
+		Assert.Equal("Cups needed: 0", Play.Text("RootUI/Achievements/texts/text (2)"));
+		Assert.True(Play.Find("RootUI/Achievements/items/level (3)").GetComponent<Image>().enabled);
 		Play.NoErrors();
 	}
 
@@ -185,7 +192,7 @@ public class PopupTests {
 	public void TheWheelsPointerSwingsAndTicksOnCollisions() {
 		Play.Start();
 		Play.Tap("RootUI/Cover/middle/btnPlay");
-		Play.Tap("RootUI/Game/pws/pwsItems/pw (3)");
+		Play.TapPowerup(3);
 		Play.Wait(0.1f);
 		Collider2D peg = new GameObject("peg").AddComponent<Collider2D>();
 		Transform tap = Play.Find("RootUI/Wheel/tap").transform;

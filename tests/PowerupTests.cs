@@ -13,14 +13,14 @@ public class PowerupTests {
 		Play.Tap("RootUI/Cover/middle/btnPlay");
 	}
 
-	static void TapPowerup(int i) {
-		Play.Tap(Play.Nth("RootUI/Game/pws/pwsItems/pw", i));
-	}
-
 	[Fact]
 	public void RevealLetterAsksWithItsPriceThenPaysAndPlacesARightLetter() {
 		StartGame();
-		TapPowerup(0);
+		Assert.False(Play.Visible("RootUI/Game/pws"));
+		Play.Tap("RootUI/Game/btnPw");
+		Play.Tap("RootUI/Game/pws/btnClose");
+		Assert.False(Play.Visible("RootUI/Game/pws"));
+		Play.TapPowerup(0);
 
 		Assert.Equal("Reveal a letter", Play.Text(Confirm + "/Text"));
 		Assert.Equal("60", Play.Text(Confirm + "/coins"));
@@ -48,10 +48,10 @@ public class PowerupTests {
 	public void APowerupWithNoUsesLeftIsDimmedAndDoesNothing() {
 		StartGame();
 		Play.Profile.GetPowerupById(Powerup.SHOW_DOMAIN).numUse = 1;
-		TapPowerup(4);
+		Play.TapPowerup(4);
 		Play.Tap(Confirm + "/btnCont");
 		Play.Tap("RootUI/Domain/Popup_Content/btnCont");
-		TapPowerup(4);
+		Play.TapPowerup(4);
 
 		Assert.False(Play.Visible("RootUI/PrizeWindow"));
 		Assert.Equal(170, Play.Profile.coins);
@@ -65,7 +65,7 @@ public class PowerupTests {
 	[Fact]
 	public void RemoveLettersHidesPartOfTheKeysThatAreNotInTheWord() {
 		StartGame();
-		TapPowerup(1);
+		Play.TapPowerup(1);
 		Play.Tap(Confirm + "/btnCont");
 
 		Assert.Equal(12 - (int)Math.Round(9 * 0.5), Play.Profile.keys.Count(k => k.visible));
@@ -84,13 +84,15 @@ public class PowerupTests {
 		Assert.False(Play.Visible("RootUI/Game/TopTop/btnWindow"));
 		Assert.False(Play.Profile.hasWindow);
 		Assert.Equal(160, Play.Profile.coins);
+		Play.Start(keepPrefs: true);
+		Assert.False(Play.Visible("RootUI/Cover/middle/window"));
 		Play.NoErrors();
 	}
 
 	[Fact]
 	public void ShowDomainOpensThePopupWithTheWordsCategory() {
 		StartGame();
-		TapPowerup(4);
+		Play.TapPowerup(4);
 		Play.Tap(Confirm + "/btnCont");
 
 		Assert.Equal("Category", Play.Text("RootUI/Domain/Popup_Content/Text"));
@@ -102,7 +104,7 @@ public class PowerupTests {
 	[Fact]
 	public void SelectLetterMakesSlotsSelectableAndFillsTheTappedOne() {
 		StartGame();
-		TapPowerup(5);
+		Play.TapPowerup(5);
 		Assert.Equal("3", Play.Text(Confirm + "/gems"));
 		Play.Tap(Confirm + "/btnCont");
 		Assert.True(Play.Visible(Play.Nth(Slot, 1) + "/sm"));
@@ -121,11 +123,11 @@ public class PowerupTests {
 	[Fact]
 	public void TheWheelPaysTurnsStopsAndAppliesTheSegmentUnderThePointer() {
 		StartGame();
-		TapPowerup(3);
+		Play.TapPowerup(3);
 		Play.Tap("RootUI/Wheel/btnClose");
 		Assert.False(Play.Visible("RootUI/Wheel"));
 		Assert.Equal(10, Play.Profile.gems);
-		TapPowerup(3);
+		Play.TapPowerup(3);
 		Assert.Equal("Wheel of luck", Play.Text("RootUI/Wheel/title"));
 		Assert.Equal("5", Play.Text("RootUI/Wheel/gems"));
 		Play.Tap("RootUI/Wheel/btnCont");

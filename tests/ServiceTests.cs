@@ -63,14 +63,20 @@ public class ServiceTests : IDisposable {
 	}
 
 	[Fact]
-	public void AServerThatDoesNotAnswerLeadsToTheTimeOutAfterFifteenSeconds() {
+	public void AServerThatDoesNotAnswerLeadsToTheTimeOutAfterFifteenSecondsAndKeepsItsProfile() {
+		string id = "4" + DateTime.UtcNow.Ticks;
+		Play.Start();
+		Login(id);
+		Play.Tap("RootUI/Cover/middle/btnPlay");
+		Play.SolveLevel();
+		Play.Wait(5.5f);
 		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
 		silent.Start();
 		string server = Environment.GetEnvironmentVariable("WWW_SERVER");
 		Environment.SetEnvironmentVariable("WWW_SERVER", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
 		try {
 			Play.Start();
-			Login("4001");
+			Login(id);
 			Assert.False(Play.Visible("RootUI"));
 			Play.Wait(14.5f);
 			Assert.False(Play.Visible("RootUI"));
@@ -80,6 +86,10 @@ public class ServiceTests : IDisposable {
 			Environment.SetEnvironmentVariable("WWW_SERVER", server);
 			silent.Stop();
 		}
+		Play.Wait(6);
+		Play.Start();
+		Login(id);
+		Assert.Equal(2, Play.Profile.level);
 	}
 
 	[Fact]
@@ -140,6 +150,11 @@ public class ServiceTests : IDisposable {
 		Play.Tap("RootUI/TropheeWin/btnContinue");
 		Play.Tap(Anim + "/btnContinue");
 		int coins = Play.Profile.coins;
+		Play.TapPowerup(4);
+		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
+		Assert.Equal(coins - 30, Play.Profile.coins);
+		Play.Tap("RootUI/Domain/Popup_Content/btnCont");
+		coins = Play.Profile.coins;
 		Play.SolveLevel();
 		Assert.Equal(coins + 2 * 3, Play.Profile.coins);
 		Play.Tap("RootUI/TropheeWin/btnContinue");
@@ -163,6 +178,15 @@ public class ServiceTests : IDisposable {
 		Assert.Equal(2, Play.Profile.level);
 		Assert.Equal("Level 1 solved", Play.Text("RootUI/Game/Win/animWin/Text"));
 		Assert.Equal("CAT", string.Concat(Enumerable.Range(0, 3).Select(i => Play.Text(Play.Nth("RootUI/Game/Win/animLetters/letters/slot", i) + "/Text"))));
+
+		Play.Tap(Anim + "/btnContinue");
+		Play.TapPowerup(5);
+		Play.Tap("RootUI/PrizeWindow/Popup_Content/btnCont");
+		Play.Tap("RootUI/Game/middle/letters/slot (1)");
+		Play.Tap("RootUI/Game/btnSkip");
+		Play.Tap("RootUI/SkipLevel/btnBuy");
+		Play.Wait(0.2f);
+		Assert.Equal(3, Play.Profile.level);
 		Play.NoErrors();
 	}
 

@@ -15,6 +15,7 @@ public class StartTests {
 			Assert.NotNull(Play.Find(Play.Nth("RootUI/Cover/middle/pics/Pic", i)).GetComponent<Image>().sprite);
 		}
 		Assert.False(Play.Visible("RootUI/Game"));
+		Assert.True(Play.Visible("RootUI/Cover/middle/window"));
 		Assert.True(Play.Logged("banner shown: smart banner at Bottom"));
 		Assert.Equal("$0.99", App.Instance.bankCoinsItems[1].price);
 		Assert.Equal("https://games.example/more", App.Instance.moreGamesUrl);
