@@ -36,8 +36,7 @@ public class Wheel : Model {
 	}
 
 	/// <summary>
-	/// numSegments 0 throws. With 8 segments, each is 45
-	/// degrees, and rotation 100 with offset 0 gives segment 2.
+	/// With 8 segments, each is 45 degrees, and rotation 100 with offset 0 gives segment 2.
 	/// </summary>
 	public int GetCurrentSegment(){
 		float a = 360f / numSegments;
