@@ -106,7 +106,7 @@ public class AppController : Controller
             myProfile.powerups[i] = powp;
         }
 
-        scenesController = (ScenesController) new ScenesController().SetModel(new Scenes());
+        scenesController = new ScenesController().SetModel(new Scenes());
         scenesController.model.settings = Utils.Find("Settings");
         scenesController.model.cover = Utils.Find("Cover");
         scenesController.model.game = Utils.Find("Game");
@@ -126,8 +126,8 @@ public class AppController : Controller
         scenesController.model.app = model;
         scenesController.Setup();
 
-        model.maxLetters = Utils.Find("keys", (UnityEngine.GameObject)scenesController.model.game).transform.childCount;
-        model.maxWordLetters = Utils.Find("letters", Utils.Find("middle", (UnityEngine.GameObject)scenesController.model.game)).transform.childCount;
+        model.maxLetters = Utils.Find("keys", scenesController.model.game).transform.childCount;
+        model.maxWordLetters = Utils.Find("letters", Utils.Find("middle", scenesController.model.game)).transform.childCount;
         model.maxPics = 4;
 
         RegisterAction(Cover.BTN_PLAY_CLICKED, "StartGame");
@@ -196,7 +196,7 @@ public class AppController : Controller
         LoadSyncData();
 
 
-        UnityEngine.GameObject fb = Utils.Find("btnFacebook", (UnityEngine.GameObject)scenesController.model.cover);
+        UnityEngine.GameObject fb = Utils.Find("btnFacebook", scenesController.model.cover);
         Utils.SetVisibility(fb, true);
         DoClick(fb, "FacebookLogin");
 
@@ -276,7 +276,7 @@ public class AppController : Controller
     public void OnFacebookConnectError()
     {
         Utils.SetVisibility(Utils.GetRoot(), true);
-        Utils.SetVisibility(Utils.Find("btnFacebook", (UnityEngine.GameObject)scenesController.model.cover), true);
+        Utils.SetVisibility(Utils.Find("btnFacebook", scenesController.model.cover), true);
         model.isSync = false;
         Utils.SetText(scenesController.model.cover, "facebook connect error");
     }
@@ -377,7 +377,7 @@ public class AppController : Controller
         model.isSync = false;
         if (id != myProfile.facebookID)
         {
-            Utils.SetVisibility(Utils.Find("btnFacebook", (UnityEngine.GameObject)scenesController.model.cover), false);
+            Utils.SetVisibility(Utils.Find("btnFacebook", scenesController.model.cover), false);
             Utils.SetText(scenesController.model.cover, "facebook id " + id);
 
             myProfile.facebookID = id;
@@ -434,11 +434,11 @@ public class AppController : Controller
 
         if (model.myProfile.facebookID != string.Empty)
         {
-            Utils.SetVisibility(Utils.Find("btnFacebook", (UnityEngine.GameObject)scenesController.model.cover), false);
+            Utils.SetVisibility(Utils.Find("btnFacebook", scenesController.model.cover), false);
         }
         else
         {
-            Utils.SetVisibility(Utils.Find("btnFacebook", (UnityEngine.GameObject)scenesController.model.cover), true);
+            Utils.SetVisibility(Utils.Find("btnFacebook", scenesController.model.cover), true);
         }
         model.isSync = param != Sync.RESPONSE;
 

@@ -62,7 +62,7 @@ public class GameController : Controller {
 		model.bigPic = false;
 		for(int i = 0; i < picsCnt.transform.childCount; i++) {
 			GameObject pic = picsCnt.transform.GetChild(i).gameObject;
-			DoClick(Utils.Find("src", pic), "PicSelected", Utils.Make1Object((object)pic));
+			DoClick(Utils.Find("src", pic), "PicSelected", Utils.Make1Object(pic));
 			Utils.SetVisibility(Utils.Find("win", pic), false);
 		}
 
@@ -158,7 +158,6 @@ public class GameController : Controller {
 	public void PicSelected(GameObject pic) {
 		model.bigPic = !model.bigPic;
 		pic.transform.SetSiblingIndex(picsCnt.transform.childCount - 1);
-		Vector3 scale = pic.transform.localScale;
 		if(model.bigPic) {
 			pic.transform.DOScale(new Vector3(2.07f, 2.07f, 1), 0.25f);
 			btnWindow.transform.SetSiblingIndex(0);
@@ -398,16 +397,14 @@ public class GameController : Controller {
 			Utils.SetText(btnPackage, bi.price);
 		}
 
-		GameObject goPack = btnPackage;
 		Texture2D bitIcon = Resources.Load("extra_packages/" + bi.icon) as Texture2D;
-		goPack.GetComponent<Image>().sprite = Sprite.Create(bitIcon, new Rect(0, 0, bitIcon.width, bitIcon.height), new Vector2(0, 0));
-		DoClick(goPack, "ExtraPackageClick", bi);
+		btnPackage.GetComponent<Image>().sprite = Sprite.Create(bitIcon, new Rect(0, 0, bitIcon.width, bitIcon.height), new Vector2(0, 0));
+		DoClick(btnPackage, "ExtraPackageClick", bi);
 
-		GameObject goGames = moreGames;
 		for(int i = 0; i < moreGamesItems.Length; i++) {
 			MoreGamesItem mgi = moreGamesItems[i];
 
-			GameObject mGo = goGames.transform.GetChild(i).gameObject;
+			GameObject mGo = moreGames.transform.GetChild(i).gameObject;
 			Texture2D mgIcon = Resources.Load("more_games/" + mgi.icon) as Texture2D;
 			mGo.GetComponent<Image>().sprite = Sprite.Create(mgIcon, new Rect(0, 0, mgIcon.width, mgIcon.height), new Vector2(0, 0));
 			DoClick(mGo, "MoreGamesClick", mgi);

@@ -36,7 +36,7 @@ public class SetCamera : MonoBehaviour {
 			lastHeight = Screen.height;
 			
 			//set device aspect ratio
-			float aspect = (float)Screen.width / (float)Screen.height;
+			float aspect = (float)Screen.width / Screen.height;
 			
 			//set target aspect ratio
 			float targetAspect = aspect;
