@@ -293,17 +293,17 @@ public class App : Model {
             level.id = rndInfo.id;
             level.words = rndInfo.words;	
         } 
-        Word words = this.GetWordByID(level.words[0]);
+        Word word = this.GetWordByID(level.words[0]);
         this.myProfile.crrWord = new Word();
-        this.myProfile.crrWord.domain = words.domain;
-        this.myProfile.crrWord.pics = words.pics;
-        this.myProfile.crrWord.title = words.GetTitle();
-        this.myProfile.crrWord.rows = words.rows;
+        this.myProfile.crrWord.domain = word.domain;
+        this.myProfile.crrWord.pics = word.pics;
+        this.myProfile.crrWord.title = word.GetTitle();
+        this.myProfile.crrWord.rows = word.rows;
 
-        Domain domains = this.GetDomainById(this.myProfile.crrWord.domain);
+        Domain domain = this.GetDomainById(this.myProfile.crrWord.domain);
         this.myProfile.crrDomain = new Domain();
-        this.myProfile.crrDomain.title = domains.title;
-        this.myProfile.crrDomain.id = domains.id;
+        this.myProfile.crrDomain.title = domain.title;
+        this.myProfile.crrDomain.id = domain.id;
 
 
         if (this.myProfile.crrPics != null) {
@@ -477,9 +477,7 @@ public class App : Model {
      */
     public void Set_WORDS_IN_DAYS() {
         TaskProfile task = this.myProfile.GetProfileTaskById(Task.WORDS_IN_DAYS);
-        int num = task.progress;
-        num = num + 1;
-        this.SetTaskProgress(Task.WORDS_IN_DAYS, false, num);
+        this.SetTaskProgress(Task.WORDS_IN_DAYS, false, task.progress + 1);
     }
 
     /**
