@@ -22,8 +22,7 @@ public class FacebookModel : Model {
      * Constructor
      */
     public FacebookModel() {
-        List<string> content = new List<string>();
-        content.Add("publish_actions");
-        perms = content;
+        perms = new List<string>();
+        perms.Add("publish_actions");
     }
 }

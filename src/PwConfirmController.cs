@@ -33,9 +33,6 @@ public class PwConfirmController : Controller {
 	/// </summary>
 	public void UpdateText(int index, string text){
 		GameObject _pc = pc;
-		if (index == 1) {
-			_pc = pc;
-		}
 		if (index == 3) {
 			_pc = Utils.Find ("Text2", pc);
 		}

@@ -49,7 +49,6 @@ public class ScenesController : Controller {
 	}
 	
 	public void UpdateUI(){
-		Ui ui = this.ui;
 		SendAction(Cover.UPDATE_UI, ui.play, ui.moreGames, ui.dailyBonus, myProfile.level.ToString(), ui.level, ui.shop, ui.tasks, ui.credits, ui.skins, ui.win, ui.soon, app.gemsForLoginFacebook.ToString());
 	}
 	
@@ -117,7 +116,7 @@ public class ScenesController : Controller {
 			}
 		}
 		
-		SendAction(Settings.UPDATE_UI, ui.settingsTitle, myProfile.isSound, myProfile.isMusic, share.ToString(), app.coinsPerFriend.ToString(), myProfile.level, myProfile.canRate);
+		SendAction(Settings.UPDATE_UI, ui.settingsTitle, myProfile.isSound, myProfile.isMusic, share, app.coinsPerFriend.ToString(), myProfile.level, myProfile.canRate);
 		
 		Fade(model.settings);
 	} 

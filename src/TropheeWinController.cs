@@ -88,30 +88,27 @@ public class TropheeWinController : Controller {
 		Utils.SetVisibility (data.transform.GetChild (2).gameObject, false);
 		Utils.SetVisibility (data.transform.GetChild (3).gameObject, false);
 
-		Task[] a_tasks = _tasks;
-		TaskProfile[] my_tasks = myProfile.tasks;
-
 		string _tx1 = tx1;
 		string _tx2 = tx2;
 		string _tx3 = tx3;
 		string _tx4 = tx4;
 
 		// Needs at least four tasks. %w becomes each task's word goal, so a goal of 5 prints "5".
-		_tx1 = _tx1.Replace("%w", a_tasks[0].words.ToString());
-		_tx2 = _tx2.Replace("%w", a_tasks[1].words.ToString());
-		_tx3 = _tx3.Replace("%w", a_tasks[2].words.ToString());
-		_tx4 = _tx4.Replace("%w", a_tasks[3].words.ToString());
+		_tx1 = _tx1.Replace("%w", _tasks[0].words.ToString());
+		_tx2 = _tx2.Replace("%w", _tasks[1].words.ToString());
+		_tx3 = _tx3.Replace("%w", _tasks[2].words.ToString());
+		_tx4 = _tx4.Replace("%w", _tasks[3].words.ToString());
 
 		// %d differs per row: days for task 0, domain title for 1, first letter of the current
 		// word for 2, word length for 3. An empty word title throws.
-		_tx1 = _tx1.Replace("%d", a_tasks[0].days.ToString());
+		_tx1 = _tx1.Replace("%d", _tasks[0].days.ToString());
 		_tx2 = _tx2.Replace("%d", myProfile.crrDomain.title);
 		_tx3 = _tx3.Replace("%d", myProfile.crrWord.title.Substring (0, 1));
 		_tx4 = _tx4.Replace("%d", myProfile.crrWord.title.Length.ToString());
 
 		// Row i belongs to profile task i, and a fifth task would go past the four rows.
-		for(int i = 0; i < my_tasks.Length; i++){
-			TaskProfile my_task = my_tasks [i];
+		for(int i = 0; i < myProfile.tasks.Length; i++){
+			TaskProfile my_task = myProfile.tasks [i];
 			if (my_task.newCup) {
 				Utils.SetVisibility (data.transform.GetChild (i).gameObject, true);
 			}

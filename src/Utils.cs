@@ -65,9 +65,8 @@ public class Utils {
 	public static void Call(Controller cls, string func, params object[] _arguments)
 	{
 		System.Type thisType = System.Type.GetType(cls.ToString());
-		object theObject = cls;
 		MethodInfo theMethod = thisType.GetMethod(func);
-		theMethod.Invoke(theObject, _arguments );
+		theMethod.Invoke(cls, _arguments );
 	}
 
 	public static void DoClick(GameObject _param, Controller cls, string func, params object[] param)
@@ -116,7 +115,7 @@ public class Utils {
 	
 	public static void HideAllChidren(GameObject _param, bool how = false)
 	{	
-		int num = _param.transform.transform.childCount;
+		int num = _param.transform.childCount;
 		for (int i = 0; i < num; i++) {
 			_param.transform.GetChild(i).gameObject.SetActive(how);
 		}		
@@ -219,9 +218,7 @@ public class Utils {
 	}
 
 	public static string[] StringToArrayString(string _param) {
-		string[] arr = _param.Split (new char[] {','});
-		string[] num = arr;
-		return num;
+		return _param.Split (new char[] {','});
 	}
 	
 	public static void DoMoreGames(string _path)
